@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+using System.ComponentModel;
+using Microsoft.WindowsAPICodePack.Dialogs;
+
+namespace DREVO
+{
+    public static class iProcess
+    {
+        /// <summary>
+        /// A single worker shared through a static field. Anyone replacing it must first stop the
+        /// running one.
+        /// </summary>
+        public static System.ComponentModel.BackgroundWorker BW_IMG;
+    }
+}
