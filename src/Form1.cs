@@ -55,13 +55,21 @@ namespace DREVO
         }
 
         /// <summary>
-        /// The portrait of a person: the file in archive/portraits/, read into memory so that the
-        /// file stays free, or the image of the sex when the portrait is "0".
+        /// The portrait of a person: the file in archive/portraits/, or the image of the sex when
+        /// the portrait is "0".
         /// </summary>
         internal static Image Portrait(Humans h, Size size)
         {
             if (h.portrait == null || h.portrait == "0") return h.sex == "Муж" ? Resources.male : Resources.female;
-            return iImage.ResizeStream(new MemoryStream(File.ReadAllBytes(iControls.AvatarsDir + h.portrait)), size.Width, size.Height);
+            return ImageOf(iControls.AvatarsDir + h.portrait, size);
+        }
+
+        /// <summary>
+        /// The image in a file, filling the size, read into memory so that the file stays free.
+        /// </summary>
+        internal static Image ImageOf(string path, Size size)
+        {
+            return iImage.ResizeStream(new MemoryStream(File.ReadAllBytes(path)), size.Width, size.Height);
         }
 
         private long SelectedID()
