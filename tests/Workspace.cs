@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -56,6 +57,29 @@ namespace DREVO.Tests
         {
             form.Controls.OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>())
                 .First(i => i.Text == text).PerformClick();
+        }
+
+        /// <summary>
+        /// Opens a dialog and runs the action on it from the dialog's own message loop, as the
+        /// user would act on it; the dialog is closed when the action ends.
+        /// </summary>
+        public static void WhileShown<T>(Action open, Action<T> action) where T : Form
+        {
+            ExceptionDispatchInfo error = null;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                timer.Stop();
+                try { action(form); }
+                catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
+                form.Close();
+            };
+            timer.Start();
+            open();
+            timer.Dispose();
+            if (error != null) error.Throw();
         }
 
         public static string[] Row(DataGridView grid, int row)
