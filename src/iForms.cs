@@ -36,12 +36,11 @@ namespace DREVO {
 			frm3.BringToFront ();
 		}
 
-		/// <summary>
-		/// The photo form is prepared but not shown here.
-		/// </summary>
 		public static void ShowAddPhotoForm (Form1 frm, long i) {
 			Form3 frm3 = new Form3 ();
 			frm3.ShowAdd (i);
+			frm3.ShowDialog ();
+			frm3.BringToFront ();
 		}
 
 	}
