@@ -61,11 +61,19 @@ namespace DREVO.Tests
 
         /// <summary>
         /// Opens a dialog and runs the action on it from the dialog's own message loop, as the
-        /// user would act on it; the dialog is closed when the action ends.
+        /// user would act on it; the dialog is closed when the action ends, and each message box
+        /// on the way is answered.
         /// </summary>
         public static void WhileShown<T>(Action open, Action<T> action) where T : Form
         {
             ExceptionDispatchInfo error = null;
+            Timer answer = new Timer { Interval = 50 };
+            answer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                    box.Close();
+            };
+            answer.Start();
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
             {
@@ -79,6 +87,7 @@ namespace DREVO.Tests
             timer.Start();
             open();
             timer.Dispose();
+            answer.Dispose();
             if (error != null) error.Throw();
         }
 

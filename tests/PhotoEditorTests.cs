@@ -1,0 +1,63 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using Xunit;
+
+namespace DREVO.Tests
+{
+    public class PhotoEditorTests
+    {
+        [Fact]
+        public void MarkerKeyIsReadBack()
+        {
+            string key = iPhotos.SetMarkerToKey(12, 5, 87);
+
+            Assert.Equal("120587", key);
+            Assert.Equal(new[] { 12, 5, 87 }, new[] { iPhotos.GetIDfromKey(key), iPhotos.GetXfromKey(key), iPhotos.GetYfromKey(key) });
+        }
+
+        [Theory]
+        [InlineData(800, 400, 480, 320, 75, 75)]  // wide: drawn 640 x 320, 80 pixels above and below
+        [InlineData(300, 500, 248, 120, 25, 25)]  // tall: drawn 288 x 480, 176 pixels left and right
+        public void ClickIsTurnedIntoPercentsAndBackOntoTheView(int w, int h, int x, int y, int px, int py)
+        {
+            Tid perc = iMath.GetMarkerCoordPerc(x, y, 640, 480, w, h);
+            Assert.Equal(new[] { px, py }, new[] { perc.x, perc.y });
+
+            Tcoef view = iMath.GetMarkerCoord(iMath.GetNumber(perc.x, w), iMath.GetNumber(perc.y, h), 640, 480, w, h);
+            Assert.Equal(new[] { x, y }, new[] { view.x, view.y });
+        }
+
+        [Fact]
+        public void ClickBesideAWidePhotoFallsOnItsEdge()
+        {
+            Tid perc = iMath.GetMarkerCoordPerc(320, 10, 640, 480, 800, 400);
+
+            Assert.Equal(new[] { 50, 1 }, new[] { perc.x, perc.y });
+        }
+
+        [Fact]
+        public void AddedPhotoIsCopiedIntoTheArchiveAndGallery()
+        {
+            using (Form1 tree = Workspace.OpenTree(Workspace.Family))
+            {
+                string picked = Path.GetFullPath("picked.jpg");
+                using (Bitmap picture = new Bitmap(40, 30)) picture.Save(picked, ImageFormat.Jpeg);
+
+                Workspace.WhileShown<Form3>(() => Workspace.Click(tree, "Добавить фото"), editor =>
+                {
+                    editor.OpenPhoto(picked);
+                    editor.textTitle.Text = "Лето";
+                    editor.buttonSave.PerformClick();
+                });
+
+                string[] archive = Directory.GetFiles(iControls.PhotosDir);
+                Assert.Single(archive);
+                Assert.Equal(".jpg", Path.GetExtension(archive[0]));
+                Assert.NotEqual("picked", Path.GetFileNameWithoutExtension(archive[0]));
+                Assert.Equal(1, iPhotos.PBase);
+                Assert.Same(tree.panelPhoto, iPhotos.Pic[1].Photo.Parent);
+            }
+        }
+    }
+}
