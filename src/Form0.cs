@@ -6,8 +6,8 @@ using DREVO.Properties;
 namespace DREVO
 {
     /// <summary>
-    /// The start window: shows the splash and the version, then opens the tree window and hides
-    /// itself. Closing the tree window closes this one, which ends the program.
+    /// The start window: shows the splash and the version, checks for an update, then opens the
+    /// tree window and hides itself. Closing the tree window closes this one, which ends the program.
     /// </summary>
     public class Form0 : Form
     {
@@ -18,7 +18,8 @@ namespace DREVO
 
         private void Form0_Shown(object sender, EventArgs e)
         {
-            Update();
+            Application.DoEvents();
+            iUpdate.CheckUpdate();
             iForms.CreateGenTreeForm();
             Form1.SelfRef.FormClosed += delegate { Close(); };
             Hide();
