@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using Xunit;
@@ -12,8 +11,7 @@ namespace DREVO.Tests
         {
             using (Form1 tree = Workspace.OpenTree(Workspace.Family))
             {
-                string picked = Path.GetFullPath("picked.png");
-                using (Bitmap picture = new Bitmap(30, 40)) picture.Save(picked, ImageFormat.Png);
+                string picked = Workspace.Picture("picked.png", ImageFormat.Png);
 
                 Workspace.WhileShown<Form2>(() => Workspace.Click(tree, "Добавить"), editor =>
                 {

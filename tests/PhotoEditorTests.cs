@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using Xunit;
@@ -41,8 +40,7 @@ namespace DREVO.Tests
         {
             using (Form1 tree = Workspace.OpenTree(Workspace.Family))
             {
-                string picked = Path.GetFullPath("picked.jpg");
-                using (Bitmap picture = new Bitmap(40, 30)) picture.Save(picked, ImageFormat.Jpeg);
+                string picked = Workspace.Picture("picked.jpg", ImageFormat.Jpeg);
 
                 Workspace.WhileShown<Form3>(() => Workspace.Click(tree, "Добавить фото"), editor =>
                 {

@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
@@ -81,7 +80,7 @@ namespace DREVO.Tests
         public void EachPhotoInTheArchiveGetsItsPlace()
         {
             Workspace.Reset(null);
-            using (Bitmap photo = new Bitmap(40, 20)) photo.Save(iControls.PhotosDir + "a.png", ImageFormat.Png);
+            Workspace.Picture(iControls.PhotosDir + "a.png", ImageFormat.Png);
             File.Copy(iControls.PhotosDir + "a.png", iControls.PhotosDir + "b.png");
 
             iForms.CreateGenTreeForm();

@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
@@ -89,6 +91,15 @@ namespace DREVO.Tests
             timer.Dispose();
             answer.Dispose();
             if (error != null) error.Throw();
+        }
+
+        /// <summary>
+        /// Writes a small picture to the path and returns its full path.
+        /// </summary>
+        public static string Picture(string path, ImageFormat format)
+        {
+            using (Bitmap picture = new Bitmap(40, 30)) picture.Save(path, format);
+            return Path.GetFullPath(path);
         }
 
         public static string[] Row(DataGridView grid, int row)
