@@ -72,6 +72,18 @@ namespace DREVO
             return iImage.ResizeStream(new MemoryStream(File.ReadAllBytes(path)), size.Width, size.Height);
         }
 
+        /// <summary>
+        /// The image file that the user picks, or null when none is picked.
+        /// </summary>
+        internal static string PickImage()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                dialog.Filter = "Изображения|*.jpg;*.jpeg;*.png;*.bmp;*.gif";
+                return dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;
+            }
+        }
+
         private long SelectedID()
         {
             if (gridHumans.CurrentRow == null) return 0;
