@@ -76,7 +76,7 @@ class iUpdate
 
     static void webClient_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
     {
-        if (File.Exists("DREVO.new"))
+        if (e.Error == null && !e.Cancelled && File.Exists("DREVO.new"))
         {
             try
             {
