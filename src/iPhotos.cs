@@ -242,6 +242,7 @@ namespace DREVO
             foreach (FileInfo fl in pickDir.GetFiles())
             {
                 i++;
+                FileStream fs = null;
                 try
                 {
 				
@@ -249,18 +250,21 @@ namespace DREVO
 				Pic[i].Path = fl.DirectoryName;
                 Pic[i].Info.ID = Path.GetFileNameWithoutExtension(fl.Name);
 
-                    FileStream fs = new FileStream(iControls.PhotosDir + Pic[i].Name, FileMode.Open, FileAccess.Read);
+                    fs = new FileStream(iControls.PhotosDir + Pic[i].Name, FileMode.Open, FileAccess.Read);
                     Pic[i].Info.Title = iMetadata.GetTitle(fs);
+                    fs.Position = 0;
                     Image img = System.Drawing.Image.FromStream(fs);
                     iImage.SetOrientation(img);
-                    Pic[i].Photo.Image = (Bitmap)iImage.ResizeImg(img, PicW, PicH, true).Clone();
+                    Image thumb = iImage.ResizeImg(img, PicW, PicH, true);
+                    Pic[i].Photo.Invoke((MethodInvoker)delegate { Pic[i].Photo.Image = thumb; });
                     fs.Close();
                     fs.Dispose();
                     img.Dispose();
                 }
                 catch
                 {
-                    Pic[i].Photo.Image = (Bitmap)Resources.error.Clone();
+                    if (fs != null) fs.Close();
+                    Pic[i].Photo.Invoke((MethodInvoker)delegate { Pic[i].Photo.Image = (Bitmap)Resources.error.Clone(); });
                 }
                 long percentComplete = (i * 100L) / PBase;
                 iProcess.BW_IMG.ReportProgress(Convert.ToInt32(percentComplete));

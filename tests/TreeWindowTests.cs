@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
@@ -93,6 +95,30 @@ namespace DREVO.Tests
                 Assert.Equal("b.png", iPhotos.Pic[2].Name);
                 Assert.NotEqual(iPhotos.Pic[1].Photo.Location, iPhotos.Pic[2].Photo.Location);
             }
+        }
+
+        [Fact]
+        public void ThumbnailsAreSetOnTheWindowsThread()
+        {
+            Workspace.Reset(null);
+            Workspace.Picture(iControls.PhotosDir + "a.png", ImageFormat.Png);
+            List<int> threads = new List<int>();
+
+            // As iForms.CreateGenTreeForm opens it, with the archive's tab shown, so that each
+            // thumbnail set on a picture repaints it on the thread that set it.
+            using (Form1 tree = new Form1())
+            {
+                ((TabControl)tree.panelPhoto.Parent.Parent).SelectedIndex = 1;
+                tree.panelPhoto.ControlAdded += (s, e) => e.Control.Invalidated += delegate
+                {
+                    lock (threads) threads.Add(Thread.CurrentThread.ManagedThreadId);
+                };
+                tree.Show();
+                while (iProcess.BW_IMG.IsBusy) Application.DoEvents();
+            }
+
+            Assert.NotEmpty(threads);
+            Assert.All(threads, t => Assert.Equal(Thread.CurrentThread.ManagedThreadId, t));
         }
     }
 }
