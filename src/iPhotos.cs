@@ -214,9 +214,12 @@ namespace DREVO
                 StopLoad();
                 PBase--;
                 File.Delete(iControls.PhotosDir+Pic[id].Name);
-                LoadPhotos();
             }
-            catch { }
+            catch (Exception e)
+            {
+                MessageBox.Show("Не удалось удалить фотографию: " + e.Message);
+            }
+            LoadPhotos();
         }
 
         public static void StopLoad()
@@ -226,9 +229,11 @@ namespace DREVO
                 if (iProcess.BW_IMG.IsBusy)
                 {
                     iProcess.BW_IMG.CancelAsync();
+                    while (iProcess.BW_IMG.IsBusy) Application.DoEvents();
                 }
 
                 for (int i = 1; i <= PBase; i++) Pic[i].Photo.Dispose();
+                if (Title != null) Title.Dispose();
             }
             catch { }
         }

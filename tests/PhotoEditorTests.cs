@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Drawing.Imaging;
 using System.IO;
 using Xunit;
@@ -55,6 +56,25 @@ namespace DREVO.Tests
                 Assert.NotEqual("picked", Path.GetFileNameWithoutExtension(archive[0]));
                 Assert.Equal(1, iPhotos.PBase);
                 Assert.Same(tree.panelPhoto, iPhotos.Pic[1].Photo.Parent);
+            }
+        }
+
+        [Fact]
+        public void DeleteWhileLoadingStopsTheLoaderBeforeTheGalleryIsReloaded()
+        {
+            Workspace.Reset(null);
+            Workspace.Picture(iControls.PhotosDir + "a.png", ImageFormat.Png);
+            File.Copy(iControls.PhotosDir + "a.png", iControls.PhotosDir + "b.png");
+            iForms.CreateGenTreeForm();
+            using (Form1 tree = Form1.SelfRef)
+            {
+                BackgroundWorker loading = iProcess.BW_IMG;
+                iPhotos.PhotoSel = 1;
+                tree.cMenu2.Items[1].PerformClick();  // Удалить фото
+
+                Assert.False(loading.IsBusy);
+                Assert.Single(Directory.GetFiles(iControls.PhotosDir));
+                Assert.Equal(1, iPhotos.PBase);
             }
         }
     }
