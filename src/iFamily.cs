@@ -107,6 +107,8 @@ namespace DREVO {
 			// replaces the old file, while one with a different extension leaves the old file on
 			// disk.
 			string destPath = System.Environment.CurrentDirectory + "/archive/portraits/" + "portrait_" + id + file.Extension;
+			// The stored portrait itself, picked again, is already in place.
+			if (fullPath == System.IO.Path.GetFullPath (destPath)) return;
 			if (System.IO.File.Exists (destPath)) {
 				System.IO.File.Delete (destPath);
 			}
@@ -115,10 +117,7 @@ namespace DREVO {
 
 		public static void RefreshGrid (bool newH) {
 
-			Form1 f = new Form1 ();
-			f.RefreshGrid (newH);
-
-			System.Windows.Forms.MessageBox.Show ("доходит");
+			Form1.SelfRef.RefreshGrid (newH);
 		}
 	}
 }

@@ -57,5 +57,19 @@ namespace DREVO.Tests
                     new object[] { saved.firstname, saved.fid, saved.mid, saved.sex, saved.birth.Y, saved.portrait });
             }
         }
+
+        [Fact]
+        public void RefreshAfterAChangeShowsItInTheOpenWindow()
+        {
+            using (Form1 tree = Workspace.OpenTree(Workspace.Family))
+            using (Workspace.AnswerBoxes())
+            {
+                iFamily.UpdateHuman(4, "Ольга", "Петрова", "", "Ивановна", "Жен", 1, 2, 0, 0, 1990, true, 0, 0, 0, "");
+                iFamily.RefreshGrid(false);
+
+                Assert.Same(tree, Form1.SelfRef);
+                Assert.Equal("Ольга Петрова Ивановна", Workspace.Row(tree.gridHumans, 3)[1]);
+            }
+        }
     }
 }

@@ -69,13 +69,7 @@ namespace DREVO.Tests
         public static void WhileShown<T>(Action open, Action<T> action) where T : Form
         {
             ExceptionDispatchInfo error = null;
-            Timer answer = new Timer { Interval = 50 };
-            answer.Tick += delegate
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
-                    box.Close();
-            };
-            answer.Start();
+            Timer answer = AnswerBoxes();
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
             {
@@ -91,6 +85,21 @@ namespace DREVO.Tests
             timer.Dispose();
             answer.Dispose();
             if (error != null) error.Throw();
+        }
+
+        /// <summary>
+        /// Closes each message box that opens, until the returned timer is disposed.
+        /// </summary>
+        public static Timer AnswerBoxes()
+        {
+            Timer answer = new Timer { Interval = 50 };
+            answer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                    box.Close();
+            };
+            answer.Start();
+            return answer;
         }
 
         /// <summary>
