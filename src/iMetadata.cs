@@ -96,6 +96,7 @@ namespace DREVO
             bool success = false;
             ShellFile shellfile = Microsoft.WindowsAPICodePack.Shell.ShellFile.FromFilePath(filepath);
             shellfile.Properties.System.Title.Value = data;
+            success = true;
             shellfile.Dispose();
             return success;
         }
@@ -111,6 +112,7 @@ namespace DREVO
             bool success = false;
             ShellFile shellfile = Microsoft.WindowsAPICodePack.Shell.ShellFile.FromFilePath(filepath);
             shellfile.Properties.System.Comment.Value = data;
+            success = true;
             shellfile.Dispose();
             return success;
         }
@@ -293,7 +295,7 @@ namespace DREVO
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.Keywords.ToString();
+            string temp = string.Join("; ", md.Keywords);
             return temp;
         }
 
@@ -325,7 +327,7 @@ namespace DREVO
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.Title;
+            string temp = md?.Title;
             return temp;
         }
     }

@@ -37,6 +37,16 @@ namespace DREVO.Tests
         }
 
         [Fact]
+        public void TitleAndCommentWritesReportSuccess()
+        {
+            Workspace.Reset(null);
+            string path = Workspace.Picture(iControls.PhotosDir + "a.jpg", ImageFormat.Jpeg);
+
+            Assert.True(iMetadata.SetTitle(path, "Лето"));
+            Assert.True(iMetadata.SetComment(path, "У реки"));
+        }
+
+        [Fact]
         public void AddedPhotoIsCopiedIntoTheArchiveAndGallery()
         {
             using (Form1 tree = Workspace.OpenTree(Workspace.Family))
