@@ -88,6 +88,7 @@ namespace DREVO {
 					g.InterpolationMode = InterpolationMode.HighQualityBicubic;
 					g.DrawImage(srcImage, -dX, -dY, width, height);
 				}
+				srcImage.Dispose();
 			}
 			catch
 			{
@@ -206,10 +207,8 @@ namespace DREVO {
 			}
 
 			Int32 newWidth, newHeight;
-			// Here w is divided by height and h by width, so the fit box is taken as h wide and w
-			// high.
-			double nPercentH = (double)w / io.Height;
-			double nPercentW = (double)h / (double)io.Width;
+			double nPercentH = (double)h / io.Height;
+			double nPercentW = (double)w / (double)io.Width;
 			if (nPercentW >= nPercentH) {
 				newHeight = (int)(io.Height * nPercentH);
 				newWidth = (int)(io.Width * nPercentH);

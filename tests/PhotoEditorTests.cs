@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using Xunit;
@@ -34,6 +35,14 @@ namespace DREVO.Tests
             Tid perc = iMath.GetMarkerCoordPerc(320, 10, 640, 480, 800, 400);
 
             Assert.Equal(new[] { 50, 1 }, new[] { perc.x, perc.y });
+        }
+
+        [Fact]
+        public void TurnedPhotoIsFittedIntoItsBox()
+        {
+            using (Bitmap wide = new Bitmap(400, 100))
+            using (Image fitted = iImage.SetOrientationAndResize(wide, 200, 100))
+                Assert.Equal(new Size(200, 50), fitted.Size);
         }
 
         [Fact]
