@@ -31,7 +31,7 @@ namespace DREVO
             Defo.Connectors.Parent.x = Defo.Size.w / 2;
             Defo.Connectors.Parent.y = Defo.Positon.x;
             Defo.Connectors.Child.x = Defo.Size.w;
-            Defo.Connectors.Child.y = Defo.Size.h = 25;
+            Defo.Connectors.Child.y = 25;
             Defo.isMale = true;
         }
 
