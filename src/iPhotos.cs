@@ -95,7 +95,10 @@ namespace DREVO
                 Visible = false,
                 Enabled = true
             };
-            for (int i = 1; i <= PBase; i++) AddOBJ(i);
+            // Each place gets its file's name now, so a photo that the loader hasn't reached yet
+            // is not taken for the one that stood there before.
+            FileInfo[] files = new DirectoryInfo(iControls.PhotosDir).GetFiles();
+            for (int i = 1; i <= PBase; i++) { AddOBJ(i); Pic[i].Name = files[i - 1].Name; }
         }
 
         public static void AddOBJ(int i)

@@ -79,21 +79,28 @@ namespace DREVO.Tests
         }
 
         [Fact]
-        public void DeleteWhileLoadingStopsTheLoaderBeforeTheGalleryIsReloaded()
+        public void DeleteWhileLoadingStopsTheLoaderAndRemovesTheClickedPhoto()
         {
             Workspace.Reset(null);
             Workspace.Picture(iControls.PhotosDir + "a.png", ImageFormat.Png);
-            File.Copy(iControls.PhotosDir + "a.png", iControls.PhotosDir + "b.png");
+            foreach (string name in new[] { "b.png", "c.png", "d.png" })
+                File.Copy(iControls.PhotosDir + "a.png", iControls.PhotosDir + name);
             iForms.CreateGenTreeForm();
             using (Form1 tree = Form1.SelfRef)
+            using (Workspace.AnswerBoxes())
             {
-                BackgroundWorker loading = iProcess.BW_IMG;
-                iPhotos.PhotoSel = 1;
-                tree.cMenu2.Items[1].PerformClick();  // Удалить фото
+                // The third photo, twice: each time the gallery is still loading.
+                for (int time = 1; time <= 2; time++)
+                {
+                    BackgroundWorker loading = iProcess.BW_IMG;
+                    string third = new DirectoryInfo(iControls.PhotosDir).GetFiles()[2].Name;
+                    iPhotos.PhotoSel = 3;
+                    tree.cMenu2.Items[1].PerformClick();  // Удалить фото
 
-                Assert.False(loading.IsBusy);
-                Assert.Single(Directory.GetFiles(iControls.PhotosDir));
-                Assert.Equal(1, iPhotos.PBase);
+                    Assert.False(loading.IsBusy);
+                    Assert.False(File.Exists(iControls.PhotosDir + third));
+                }
+                Assert.Equal(2, iPhotos.PBase);
             }
         }
     }
