@@ -251,6 +251,7 @@ namespace DREVO
             {
                 i++;
                 FileStream fs = null;
+                Image thumb;
                 try
                 {
 				
@@ -263,8 +264,7 @@ namespace DREVO
                     fs.Position = 0;
                     Image img = System.Drawing.Image.FromStream(fs);
                     iImage.SetOrientation(img);
-                    Image thumb = iImage.ResizeImg(img, PicW, PicH, true);
-                    Pic[i].Photo.Invoke((MethodInvoker)delegate { Pic[i].Photo.Image = thumb; });
+                    thumb = iImage.ResizeImg(img, PicW, PicH, true);
                     fs.Close();
                     fs.Dispose();
                     img.Dispose();
@@ -272,8 +272,9 @@ namespace DREVO
                 catch
                 {
                     if (fs != null) fs.Close();
-                    Pic[i].Photo.Invoke((MethodInvoker)delegate { Pic[i].Photo.Image = (Bitmap)Resources.error.Clone(); });
+                    thumb = (Bitmap)Resources.error.Clone();
                 }
+                Pic[i].Photo.Invoke((MethodInvoker)delegate { Pic[i].Photo.Image = thumb; });
                 long percentComplete = (i * 100L) / PBase;
                 iProcess.BW_IMG.ReportProgress(Convert.ToInt32(percentComplete));
 
