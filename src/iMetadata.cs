@@ -52,7 +52,6 @@ namespace DREVO
                 encoder.Save(outms);
                 outms.Position = 0;
                 img.Dispose();
-                img = null;
                 return Image.FromStream(outms);
             }
         }
@@ -138,9 +137,9 @@ namespace DREVO
         public static string GetComment(string filepath)
         {
             Microsoft.WindowsAPICodePack.Shell.ShellFile shellfile = Microsoft.WindowsAPICodePack.Shell.ShellFile.FromFilePath(filepath);
-            string title = shellfile.Properties.System.Comment.Value;
+            string comment = shellfile.Properties.System.Comment.Value;
             shellfile.Dispose();
-            return title;
+            return comment;
         }
 
 
@@ -149,24 +148,21 @@ namespace DREVO
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            object temp = md.GetQuery("/xmp/<xmpalt>dc:title");
-            return temp;
+            return md.GetQuery("/xmp/<xmpalt>dc:title");
         }
     
         public static object GetEXIFtitle(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            object temp = md.GetQuery("/app1/ifd/{ushort=40091}");
-            return temp;
+            return md.GetQuery("/app1/ifd/{ushort=40091}");
         }
 
         public static object GetIPTCtitle(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            object temp = md.GetQuery("/app13/irb/8bimiptc/iptc/object name");
-            return temp;
+            return md.GetQuery("/app13/irb/8bimiptc/iptc/object name");
         }
 
     
@@ -174,48 +170,42 @@ namespace DREVO
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.ApplicationName;
-            return temp;
+            return md.ApplicationName;
         }
 
         public static string GetAuthor(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.Author.First().ToString();
-            return temp;
+            return md.Author.First().ToString();
         }
 
         public static string GetCameraManufacturer(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.CameraManufacturer;
-            return temp;
+            return md.CameraManufacturer;
         }
 
         public static string GetCameraModel(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.CameraModel;
-            return temp;
+            return md.CameraModel;
         }
 
         public static bool GetCanFreeze(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            bool temp = md.CanFreeze;
-            return temp;
+            return md.CanFreeze;
         }
 
         public static string GetComments(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.Comment;
-            return temp;
+            return md.Comment;
         }
 
 
@@ -223,112 +213,98 @@ namespace DREVO
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.Copyright;
-            return temp;
+            return md.Copyright;
         }
 
         public static string GetDate(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.DateTaken;
-            return temp;
+            return md.DateTaken;
         }
 
         public static string GetDependencyObjectType(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.DependencyObjectType.ToString();
-            return temp;
+            return md.DependencyObjectType.ToString();
         }
 
         public static string GetDispatcher(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.Dispatcher.ToString();
-            return temp;
+            return md.Dispatcher.ToString();
         }
 
         public static string GetFormat(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.Format;
-            return temp;
+            return md.Format;
         }
 
         public static bool GetIsFixedSize(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            bool temp = md.IsFixedSize;
-            return temp;
+            return md.IsFixedSize;
         }
 
         public static bool GetIsFrozen(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            bool temp = md.IsFrozen;
-            return temp;
+            return md.IsFrozen;
         }
 
         public static bool GetIsReadOnly(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            bool temp = md.IsReadOnly;
-            return temp;
+            return md.IsReadOnly;
         }
 
         public static bool GetIsSealed(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            bool temp = md.IsSealed;
-            return temp;
+            return md.IsSealed;
         }
 
         public static string GetKeywords(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = string.Join("; ", md.Keywords);
-            return temp;
+            return string.Join("; ", md.Keywords);
         }
 
         public static string GetLocation(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.Location;
-            return temp;
+            return md.Location;
         }
 
         public static int GetRating(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            int temp = md.Rating;
-            return temp;
+            return md.Rating;
         }
 
         public static string GetSubject(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md.Subject;
-            return temp;
+            return md.Subject;
         }
 
         public static string GetTitle(FileStream fs)
         {
             BitmapSource img = BitmapFrame.Create(fs);
             BitmapMetadata md = img.Metadata as BitmapMetadata;
-            string temp = md?.Title;
-            return temp;
+            return md?.Title;
         }
     }
 }
