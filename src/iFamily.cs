@@ -34,7 +34,6 @@ namespace DREVO {
 			// with "me.JPG" becomes "portrait_42.JPG".
 			if (iControls.newpic) {
 				System.IO.FileInfo file = new System.IO.FileInfo (iControls.newpicPath);
-				string base_name = file.Name;
 				string ext = file.Extension;
 
 				AddPortrait (iControls.HID, file.FullName);
@@ -99,9 +98,6 @@ namespace DREVO {
 			System.IO.FileInfo file = new System.IO.FileInfo (filename);
 
 			string fullPath = file.FullName;
-			string dirPath = file.DirectoryName;
-			string name = file.Name;
-			string ext = file.Extension;
 
 			// The name depends only on id and extension, so a new photo with the same extension
 			// replaces the old file, while one with a different extension leaves the old file on

@@ -19,7 +19,7 @@ namespace DREVO {
 
 			Int32 newWidth, newHeight;
 			double nPercentH = (double)nHeight / image.Height;
-			double nPercentW = (double)nWidth / (double)image.Width;
+			double nPercentW = (double)nWidth / image.Width;
 			if (nPercentW >= nPercentH) {
 				newHeight = (int)(image.Height * nPercentH);
 				newWidth = (int)(image.Width * nPercentH);
@@ -208,7 +208,7 @@ namespace DREVO {
 
 			Int32 newWidth, newHeight;
 			double nPercentH = (double)h / io.Height;
-			double nPercentW = (double)w / (double)io.Width;
+			double nPercentW = (double)w / io.Width;
 			if (nPercentW >= nPercentH) {
 				newHeight = (int)(io.Height * nPercentH);
 				newWidth = (int)(io.Width * nPercentH);

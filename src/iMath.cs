@@ -8,8 +8,7 @@ namespace DREVO {
 		/// Returns what percent of from, rounded; e.g. GetNumber(25, 200) is 50.
 		/// </summary>
 		public static int GetNumber (int what, int from) {
-			int result1 = Convert.ToInt32 (from/100d * what);
-			return result1;
+			return Convert.ToInt32 (from/100d * what);
 		}
 
 		/// <summary>
@@ -93,8 +92,7 @@ namespace DREVO {
 		}
 
 		public static int GetPercent (int what, int from) {
-			int result1 = Convert.ToInt32 (what/(from/100d));
-			return result1;
+			return Convert.ToInt32 (what/(from/100d));
 		}
 
 		/// <summary>
@@ -123,7 +121,7 @@ namespace DREVO {
 			for (int i = 0; i < text.Length; i++) {
 				if (text [i] == ']') {
 					start = false;
-					n = Convert.ToInt32 (s.ToString ());
+					n = Convert.ToInt32 (s);
 				}
 				if (start) {
 					s = s + text [i];

@@ -105,8 +105,7 @@ namespace DREVO
         {
             int uX = PicW * i - PicW - ((i - 1) / PHI) * (PicW * PHI) + PHI;
             int uY = ((i - 1) / PHI) * PicH + PHI;
-            ref TPic temppic = ref Pic[i];
-            temppic.Photo = new PictureBox()
+            Pic[i].Photo = new PictureBox()
             {
                 Parent = Form1.SelfRef.panelPhoto,
                 Location = new Point(uX, uY),
@@ -139,26 +138,17 @@ namespace DREVO
 
         public static int GetIDfromKey(string key)
         {
-            int id = 0;
-            string sid = key.Remove(key.Length - 4);
-            id = Convert.ToInt32(sid);
-            return id;
+            return Convert.ToInt32(key.Remove(key.Length - 4));
         }
 
         public static int GetXfromKey(string key)
         {
-            int x = 0;
-            string sx = key.Substring(key.Length - 4).Remove(2);
-            x = Convert.ToInt32(sx);
-            return x;
+            return Convert.ToInt32(key.Substring(key.Length - 4).Remove(2));
         }
 
         public static int GetYfromKey(string key)
         {
-            int y = 0;
-            string sy = key.Substring(key.Length - 2);
-            y = Convert.ToInt32(sy);
-            return y;
+            return Convert.ToInt32(key.Substring(key.Length - 2));
         }
 
         public static string SetMarkerToKey(int id, int x, int y)

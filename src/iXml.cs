@@ -76,7 +76,6 @@ namespace DREVO
                 // still be open.
                 xWriter.Close();
                 xWriter.Dispose();
-                xWriter = null;
 
                 retVal.Load(filepath);
             }
@@ -96,7 +95,6 @@ namespace DREVO
             //Формируем массив структур
             for (int i = 1; i <= iControls.HBase; i++)
             {
-                iControls.H[i] = new Humans();
                 iControls.H[i] = ReadFromXML_(iControls.HumansXML, i);//Чтение из файла
                 if (iControls.H[i].active) iControls.HActive++;
 
