@@ -127,8 +127,8 @@ namespace DREVO
                 Form1.SelfRef.panelPhoto.VerticalScroll.Value = 0;
                 for (int i = 1; i <= PBase; i++)
                 {
-                    int uX = PicW * i - PicW - ((i - 1) / PHI) * (PicW * PHI) + 5;
-                    int uY = ((i - 1) / PHI) * PicH + 5;
+                    int uX = PicW * i - PicW - ((i - 1) / PHI) * (PicW * PHI) + PHI;
+                    int uY = ((i - 1) / PHI) * PicH + PHI;
                     Pic[i].Photo.Left = uX;
                     Pic[i].Photo.Top = uY;
                 }
