@@ -106,7 +106,7 @@ namespace DREVO
                 + "\nМать: " + iMath.GiveFullNameMother(h, id)
                 + "\n\nСупруги: " + Names(iTree.FindPartner(h, id))
                 + "\nДети: " + Names(iTree.FindChilds(h, id))
-                + "\nБратья и сёстры: " + Names(iTree.FindHouse(h, id));
+                + "\nБратья и сёстры: " + Names(iTree.FindSiblings(h, id));
         }
 
         /// <summary>

@@ -75,7 +75,7 @@ namespace DREVO
             return pid;
         }
 
-        public static long[] FindHouse(Humans[] Humans, long Number)
+        public static long[] FindSiblings(Humans[] Humans, long Number)
         {
             int j = 0;
             long[] pid = new long[30];
