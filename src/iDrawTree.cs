@@ -11,8 +11,8 @@ namespace DREVO
             // be assigned first, or the compiler rejects the read.
             tBox Defo;
             Defo.id = 0;
-            Defo.Positon.x = 0;
-            Defo.Positon.y = 0;
+            Defo.Position.x = 0;
+            Defo.Position.y = 0;
             Defo.Size.w = 150;
             Defo.Size.h = 50;
             // Name starts at x 50, clear of the avatar, which spans x 5 to 45.
@@ -29,7 +29,7 @@ namespace DREVO
             Defo.Avatar.h = 40;
             // Half the box width, so 150 / 2 = 75.
             Defo.Connectors.Parent.x = Defo.Size.w / 2;
-            Defo.Connectors.Parent.y = Defo.Positon.x;
+            Defo.Connectors.Parent.y = Defo.Position.x;
             Defo.Connectors.Child.x = Defo.Size.w;
             Defo.Connectors.Child.y = 25;
             Defo.isMale = true;

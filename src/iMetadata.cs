@@ -17,7 +17,7 @@ namespace DREVO
         public struct iMD
         {
             public string Title;
-            public List<string> Autors;
+            public List<string> Authors;
             public string Comment;
             public string Subject;
             public string Date;

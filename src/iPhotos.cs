@@ -16,7 +16,7 @@ namespace DREVO
         public static int PicW = 128;
         public static int PicH = 128;
         public static int PHI = 5;
-        public static PictureBox cashPictureBox;
+        public static PictureBox cachePictureBox;
 
         public static long PBase
         {

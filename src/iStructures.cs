@@ -139,7 +139,7 @@ namespace DREVO
     public struct tBox
     {
         public long id;
-        public tPosition Positon;
+        public tPosition Position;
         public tSize Size;
         /// <summary>
         /// Bitmap is a reference type, so copies of this struct share the same image.
