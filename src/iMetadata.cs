@@ -92,12 +92,10 @@ namespace DREVO
         /// <returns>Result of operation</returns>
         public static bool SetTitle(string filepath, string data)
         {
-            bool success = false;
             ShellFile shellfile = Microsoft.WindowsAPICodePack.Shell.ShellFile.FromFilePath(filepath);
             shellfile.Properties.System.Title.Value = data;
-            success = true;
             shellfile.Dispose();
-            return success;
+            return true;
         }
 
         ///<summary>
@@ -108,12 +106,10 @@ namespace DREVO
         /// <returns>Result of operation</returns>
         public static bool SetComment(string filepath, string data)
         {
-            bool success = false;
             ShellFile shellfile = Microsoft.WindowsAPICodePack.Shell.ShellFile.FromFilePath(filepath);
             shellfile.Properties.System.Comment.Value = data;
-            success = true;
             shellfile.Dispose();
-            return success;
+            return true;
         }
 
         ///<summary>
